@@ -1,0 +1,11 @@
+namespace CalroVex.Utils
+{
+    /// <summary>
+    /// A single action run through Execute.
+    /// </summary>
+    public interface ICommand
+    {
+        void Execute();
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace CalroVex.Utils
+{
+	public static class MacroManager
+	{
+		public static IMacroManager MacroMgr { get; set; }
+	}
+}
