@@ -36,7 +36,7 @@ namespace CalroVex.Utils
         /// <summary>
         /// Indicates if there is a physical view of this settings is bound
         /// </summary>
-        private CalroVex.PublicInterfaces.IAppView _physicalView;
+        private IAppView _physicalView;
 
         private bool _dirty;
         private readonly int _type;

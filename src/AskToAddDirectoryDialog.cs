@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using CalroVex.CommonComponents.General;
-using CalroVex.CommonComponents.DialogBuilder;
 
 namespace CalroVex.Utils
 {

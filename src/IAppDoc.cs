@@ -98,6 +98,13 @@ namespace CalroVex.Utils
 
     }
 
+    /// <summary>
+    /// An application document: its full contract and its identity.
+    /// </summary>
+    public interface IAppDoc : IAppDocEx, IAppDocMain
+    {
+    }
+
     public interface IAppDocWindow
     {
         IAppDoc Doc { get; }

@@ -9,13 +9,13 @@ namespace CalroVex.Utils
     /// </summary>
     public static class MainAppNotify
     {
-        private static PublicInterfaces.Utils.Interfaces.INotifyable2 _appNotify2;
-        private static PublicInterfaces.Utils.Interfaces.INotifyable2 AppNotify2
+        private static INotifyable2 _appNotify2;
+        private static INotifyable2 AppNotify2
         {
             get
             {
                 if (_appNotify2 == null)
-                    _appNotify2 = MainApp.App as PublicInterfaces.Utils.Interfaces.INotifyable2;
+                    _appNotify2 = MainApp.App as INotifyable2;
                 return _appNotify2;
             }
         }
@@ -68,7 +68,7 @@ namespace CalroVex.Utils
         public static void NotifyNoDialogDebug(string message, System.Exception e = null, bool ensureControlVisible = false)
         {
             if (AppNotify2 != null)
-                AppNotify2.NotifyNoDialog(NotificationLevel.debug, 10000, message, e, ensureControlVisible);
+                AppNotify2.NotifyNoDialog(NotificationLevel.Debug, 10000, message, e, ensureControlVisible);
         }
 
         public static void NotifyNoDialogDebugDebugConfigOnly(string message, System.Exception e = null, bool ensureControlVisible = false)
@@ -108,7 +108,7 @@ namespace CalroVex.Utils
         public static void NotifyDialogDebug(string message, System.Exception e = null, bool addPleaseContactTA = false, bool waitForUserResponseIfNonUIThread = false, System.Collections.Generic.List<ushort> clearingCodes = null)
         {
             if (AppNotify2 != null)
-                AppNotify2.NotifyDialog(NotificationLevel.debug, 10000, message, e, addPleaseContactTA, waitForUserResponseIfNonUIThread, clearingCodes);
+                AppNotify2.NotifyDialog(NotificationLevel.Debug, 10000, message, e, addPleaseContactTA, waitForUserResponseIfNonUIThread, clearingCodes);
         }
 
         /// <summary>

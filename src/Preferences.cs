@@ -60,13 +60,13 @@ namespace CalroVex.Utils {
         /// <summary>
         /// Returns the path to user application data. Creates the path if it does not exist.
         /// </summary>
-        /// <param name="scope">Defines either the current users (Unsaved) or all users (Saved)</param>
+        /// <param name="scope">Defines either the current users (CurrentUser) or all users (AllUsers)</param>
         /// <param name="additional">Any further sub paths to append</param>
         /// <returns>Path to ApplicationData</returns>
         public string GetApplicationDataPath(ApplicationDataScope scope, params string[] additional)
         {
             // "C:\Users\[UserName]\AppData\Roaming" -OR- "C:\ProgramData"
-            var spec = scope == ApplicationDataScope.Unsaved
+            var spec = scope == ApplicationDataScope.CurrentUser
                     ? Environment.SpecialFolder.ApplicationData  
                     : Environment.SpecialFolder.CommonApplicationData;
             

@@ -176,7 +176,7 @@ namespace CalroVex.Utils
                             {
                                 // The failure is reported without a dialog and the loop goes on,
                                 // so one failing client does not block the others.
-                                MainAppNotify.NotifyNoDialog(Enums.NotificationLevel.Error, IdleCallFailedEventId, utilResources.NotifyIdleCallFailed, ex, false);
+                                MainAppNotify.NotifyNoDialog(PublicInterfaces.Utils.Enums.NotificationLevel.Error, IdleCallFailedEventId, utilResources.NotifyIdleCallFailed, ex, false);
                             }
                             // Stamped after the call, even after an exception, so the interval is
                             // measured from the end of the previous call.

@@ -1,0 +1,14 @@
+namespace CalroVex.Utils.PyThunk
+{
+    public enum TextColumnSeparator
+    {
+    }
+
+    public interface IAnalysisHandler
+    {
+    }
+
+    public interface IAnalysisDocBaseHandler
+    {
+    }
+}
