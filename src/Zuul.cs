@@ -58,7 +58,7 @@ namespace CalroVex.Utils
                         }
                     }
                     if (!foundname)
-                        name += new Guid().ToString();
+                        name += Guid.NewGuid().ToString();
                 }
 
                 if (!Directory.Exists(keyPath))
