@@ -1,0 +1,23 @@
+using System;
+using Xunit;
+
+namespace CalroVex.Utils.Tests
+{
+    public class XMLHelperTests
+    {
+        public class Sample
+        {
+            public string Name;
+            public int Size;
+        }
+
+        [Fact]
+        public void BuildsTheObjectAndRefusesADtd()
+        {
+            var sample = (Sample)XMLHelper.FromXml("<Sample><Name>Disc</Name><Size>25</Size></Sample>", typeof(Sample));
+            Assert.Equal("Disc", sample.Name);
+            Assert.Equal(25, sample.Size);
+            Assert.Throws<InvalidOperationException>(() => XMLHelper.FromXml("<!DOCTYPE Sample [<!ENTITY n \"Disc\">]><Sample><Name>&n;</Name></Sample>", typeof(Sample)));
+        }
+    }
+}
