@@ -32,7 +32,7 @@ namespace CalroVex.Utils
             get
             {
                 // This combines the date and the time of day from the same tick value.
-                return (new DateTime(timeSent)).ToString("yy-MM-dd") + " " + (new DateTime(timeSent)).ToString("hh:mm:ss.fff");
+                return (new DateTime(timeSent)).ToString("yy-MM-dd") + " " + (new DateTime(timeSent)).ToString("HH:mm:ss.fff");
             }
         }
 
