@@ -9,11 +9,14 @@ namespace CalroVex.Utils
     /// </summary>
     public static class MainAppNotify
     {
+        private static INotifyable2 _appNotify2;
         private static INotifyable2 AppNotify2
         {
             get
             {
-                return MainApp.App as INotifyable2;
+                if (_appNotify2 == null)
+                    _appNotify2 = MainApp.App as INotifyable2;
+                return _appNotify2;
             }
         }
 

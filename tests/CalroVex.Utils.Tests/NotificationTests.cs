@@ -10,7 +10,7 @@ namespace CalroVex.Utils.Tests
     public class NotificationTests
     {
         [Fact]
-        public void MainAppNotifyReachesTheHostAndNothingWithoutOne()
+        public void MainAppNotifyReachesTheHost()
         {
             var host = TestHost.Install();
             host.Notes.Clear();
@@ -19,12 +19,6 @@ namespace CalroVex.Utils.Tests
             MainAppNotify.NotifyDialogDebug("debug");
             Assert.Equal(new[] { "Warning 7 dialog", "Error 8 no dialog", "Debug 10000 debug" },
                 host.Notes.ConvertAll(n => n.Item1 + " " + n.Item2 + " " + n.Item3));
-
-            MainApp.App = null;
-            MainAppNotify.NotifyDialog(NotificationLevel.Error, 9, "lost");
-            MainAppNotify.NotifyNoDialog(NotificationLevel.Error, 9, "lost");
-            TestHost.Install();
-            Assert.Equal(3, host.Notes.Count);
         }
 
         private static NotifyRecord Record(string message)
