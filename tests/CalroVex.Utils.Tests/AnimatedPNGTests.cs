@@ -1,0 +1,73 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using CalroVex.Utils.PNGLib;
+using Xunit;
+
+namespace CalroVex.Utils.Tests
+{
+    public class AnimatedPNGTests
+    {
+        // 8x8: red 8x8 (None, Source), green 4x4 at (2,2) (Background, Over), blue 8x8 (Previous, Source).
+        static readonly string File3 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ThreeFrames.png");
+
+        [Fact]
+        public void ParsesFramesAndBuildsTheirImages()
+        {
+            Frame[] frames = new APNG(File3).Frames;
+            Assert.Equal(new[]
+            {
+                "8 8 0 0 5 APNGDisposeOpNone APNGBlendOpSource",
+                "4 4 2 2 50 APNGDisposeOpBackground APNGBlendOpOver",
+                "8 8 0 0 10 APNGDisposeOpPrevious APNGBlendOpSource",
+            }, frames.Select(f => { var c = f.fcTLChunk; return $"{c.Width} {c.Height} {c.XOffset} {c.YOffset} {f.MillisecondDelayTime} {c.DisposeOp} {c.BlendOp}"; }));
+            using (var image = new Bitmap(frames[1].GetImage()))
+            {
+                Assert.Equal(new Size(4, 4), image.Size);
+                Assert.Equal(Color.Lime.ToArgb(), image.GetPixel(3, 3).ToArgb());
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "APNG_APNG_File_signature_incorrect_")]
+        [InlineData(12, "APNG_APNG_IEND_chunk_expected_")]
+        [InlineData(20, "StreamExtensions_ReadBytes_End_reached_")]
+        public void BrokenFilesThrowWithTheResourceText(int cut, string key)
+        {
+            byte[] bytes = File.ReadAllBytes(File3);
+            bytes = bytes.Take(bytes.Length - cut).ToArray();
+            if (cut == 0) bytes[1] = (byte)'Q';
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, bytes);
+            var text = new ResourceManager("CalroVex.Utils.utilResources", typeof(APNG).Assembly).GetString(key);
+            Assert.Equal(text, Assert.ThrowsAny<Exception>(() => new APNG(path)).Message);
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void BoxOnAShownFormDrawsTheNextFrameAfterATick()
+        {
+            using (var form = new Form())
+            using (var shot = new Bitmap(8, 8))
+            {
+                var box = new AnimatedPNGBox { Image = new APNG(File3) };
+                form.Controls.Add(box);
+                form.Show();
+                for (int i = 0; i < 300 && shot.GetPixel(3, 3).ToArgb() != Color.Lime.ToArgb(); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                    box.DrawToBitmap(shot, new Rectangle(0, 0, 8, 8));
+                }
+
+                Assert.Equal(new Size(8, 8), box.Size);
+                Assert.Equal(Color.Lime.ToArgb(), shot.GetPixel(3, 3).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(0, 0).ToArgb());
+            }
+        }
+    }
+}
