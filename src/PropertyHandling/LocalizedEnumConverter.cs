@@ -148,6 +148,7 @@ namespace CalroVex.Utils.PropertyHandling
             string stringValue = value as string;
             if (stringValue != null)
             {
+                GetStandardValues(context);
                 if (_localizedValues != null)
                 {
                     try

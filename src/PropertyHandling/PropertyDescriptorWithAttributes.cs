@@ -163,11 +163,9 @@ namespace CalroVex.Utils.PropertyHandling
                 {
                     // we are being asked to set a string that is the value for one of the items of this Enum
                     // We cannot use ConvertFrom, because the Enum type.
-                    int newValue = -1;
-                    int iCount = 0;
-                    // Finds the position of the text among the standard values, ignoring case.
-                    // Null items are skipped and not counted. Example: values "Low", "High" and
-                    // the text "high" give 1.
+                    // Finds the text among the standard values, ignoring case, and takes the
+                    // matched item's enum value. Null items are skipped. Example: values "Low",
+                    // "High" and the text "high" give the value shown as "High".
                     if (enumConverter.GetStandardValues() is TypeConverter.StandardValuesCollection values)
                     {
                         foreach (string item in values)
@@ -176,17 +174,15 @@ namespace CalroVex.Utils.PropertyHandling
                             {
                                 if (string.Compare(item, strValue, StringComparison.OrdinalIgnoreCase) == 0)
                                 {
-                                    // We have found the index
-                                    newValue = iCount;
+                                    // We have found the item
+                                    value = enumConverter.ConvertFrom(item);
                                     break;
                                 }
-                                iCount++;
                             }
                         }
                     }
-                    // A matching position is set as an int. With no match, the original string is
-                    // passed on.
-                    _baseDescriptor.SetValue(component, (newValue >= 0) ? newValue : value);
+                    // With no match, the original string is passed on.
+                    _baseDescriptor.SetValue(component, value);
                 }
                 else
                 {
