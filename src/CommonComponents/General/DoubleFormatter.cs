@@ -35,12 +35,6 @@ namespace CalroVex.CommonComponents.General
         /// </summary>
         public static string Format(double value, DoubleFormat format, int width, int precision, bool useCurrentCulture)
         {
-            if (!IsValidFormat(format))
-            {
-                throw new ArgumentOutOfRangeException("format", format, null);
-            }
-            CheckParameter.ForMinimum(precision, 0);
-
             string formatString = (format == DoubleFormat.Fixed ? "F" : format == DoubleFormat.Scientific ? "E" : "G")
                 + precision.ToString(CultureInfo.InvariantCulture);
             CultureInfo culture = useCurrentCulture ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture;
