@@ -16,11 +16,11 @@ namespace CalroVex.Utils.Tests
     /// </summary>
     public class TestHost : IMainApp, INotifyable2
     {
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "CalroVexUtilsTests");
+
         public static readonly TestHost Instance = new TestHost();
 
         public readonly List<Tuple<NotificationLevel, ushort, string, Exception>> Notes = new List<Tuple<NotificationLevel, ushort, string, Exception>>();
-
-        public static readonly string Root = Path.Combine(Path.GetTempPath(), "CalroVexUtilsTests");
 
         private TestHost()
         {
