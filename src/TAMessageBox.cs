@@ -255,7 +255,7 @@ namespace CalroVex.Utils
             // If no window carries the stored title, nothing is posted.
             IntPtr handle = FindWindowByCaption(IntPtr.Zero, _messageBoxTitle);
 			if (handle != IntPtr.Zero)
-            PostMessage(handle, TDM_CLICK_BUTTON, (int)result, 0);
+            PostMessage(handle, TDM_CLICK_BUTTON, resultInt, 0);
         }
 
         /// <summary>

@@ -145,17 +145,38 @@ namespace CalroVex.Utils.PropertyHandling
                         systemColorsOnly = false;
                     }
                 }
+                else
+                {
+                    // Components joined by the separator, as ConvertTo writes them: R, G, B, or
+                    // A, R, G, B with alpha first.
+                    string[] parts = str.Split(sep);
+                    int[] values = new int[parts.Length];
+                    TypeConverter converter = TypeDescriptor.GetConverter(typeof(int));
+                    for (int i = 0; i < parts.Length; i++)
+                    {
+                        values[i] = (int)converter.ConvertFromString(context, culture, parts[i].Trim());
+                    }
+
+                    if (values.Length == 3)
+                    {
+                        namedColor = Color.FromArgb(values[0], values[1], values[2]);
+                    }
+                    else if (values.Length == 4)
+                    {
+                        namedColor = Color.FromArgb(values[0], values[1], values[2], values[3]);
+                    }
+                }
 
                 if (namedColor != null && systemColorsOnly)
                 {
                     // We need to replace the returned Color with one from our storage, because
                     // we might have stripped the Name when serializing the SystemColors.
                     int color = ((Color)namedColor).ToArgb();
-                    foreach (Color c in Colors.Values)
+                    foreach (TAColorProperty c in Colors.Values)
                     {
-                        if (c.ToArgb() == color)
+                        if (c.Color.ToArgb() == color)
                         {
-                            namedColor = c;
+                            namedColor = c.Color;
                             break;
                         }
                     }
@@ -168,7 +189,7 @@ namespace CalroVex.Utils.PropertyHandling
 
             if (null == namedColor)
             {
-                // Text that is neither a localized name nor a quoted name ends up here.
+                // Text that is neither a name nor three or four components ends up here.
                 throw new ArgumentException(string.Format(utilResources.InvalidColor, str));
             }
 

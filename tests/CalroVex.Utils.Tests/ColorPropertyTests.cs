@@ -16,8 +16,13 @@ namespace CalroVex.Utils.Tests
         {
             var converter = new TAColorConverter();
             Assert.Equal(Color.Red, ((TAColorProperty)converter.ConvertFromString("red")).Color);
-            Assert.Equal("128, 10, 20, 30", converter.ConvertToString(null, CultureInfo.InvariantCulture,
-                new TAColorProperty(Color.FromArgb(128, 10, 20, 30))));
+            foreach (Color colour in new[] { Color.FromArgb(128, 10, 20, 30), Color.FromArgb(10, 20, 30) })
+            {
+                string written = converter.ConvertToString(null, CultureInfo.InvariantCulture, new TAColorProperty(colour));
+                Assert.Equal(colour.A == 128 ? "128, 10, 20, 30" : "10, 20, 30", written);
+                var read = (TAColorProperty)converter.ConvertFrom(null, CultureInfo.InvariantCulture, written);
+                Assert.Equal(colour.ToArgb(), read.Color.ToArgb());
+            }
 
             var text = new ResourceManager("CalroVex.Utils.utilResources", typeof(TAColorConverter).Assembly).GetString("InvalidColor");
             Assert.Equal(string.Format(text, "nocolour"), Assert.Throws<ArgumentException>(() => converter.ConvertFromString("nocolour")).Message);
