@@ -3,7 +3,7 @@ using Xunit;
 
 namespace CalroVex.Utils.Tests
 {
-    public class TriosCrcTests
+    public class CrcTests
     {
         [Fact]
         public void Crc32OfTheCheckString()

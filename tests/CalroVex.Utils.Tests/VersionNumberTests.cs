@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -12,7 +13,9 @@ namespace CalroVex.Utils.Tests
         public void GivesTheFileVersionOfTheRunningProgram()
         {
             // The test host is the running program here: its file version, as in "18.700.26.42413".
-            Assert.Matches(@"^\d+(\.\d+){3}$", TRIOSVersionNumber.ToString());
+            string expected = FileVersionInfo.GetVersionInfo(Application.ExecutablePath).FileVersion;
+            Assert.Matches(@"^\d+(\.\d+){3}$", expected);
+            Assert.Equal(expected, TRIOSVersionNumber.ToString());
         }
 
         [Fact]

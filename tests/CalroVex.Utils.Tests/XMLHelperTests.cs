@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using Xunit;
 
 namespace CalroVex.Utils.Tests
@@ -17,7 +18,8 @@ namespace CalroVex.Utils.Tests
             var sample = (Sample)XMLHelper.FromXml("<Sample><Name>Disc</Name><Size>25</Size></Sample>", typeof(Sample));
             Assert.Equal("Disc", sample.Name);
             Assert.Equal(25, sample.Size);
-            Assert.Throws<InvalidOperationException>(() => XMLHelper.FromXml("<!DOCTYPE Sample [<!ENTITY n \"Disc\">]><Sample><Name>&n;</Name></Sample>", typeof(Sample)));
+            var error = Assert.Throws<InvalidOperationException>(() => XMLHelper.FromXml("<!DOCTYPE Sample [<!ELEMENT Sample ANY>]><Sample><Name>Disc</Name></Sample>", typeof(Sample)));
+            Assert.IsType<XmlException>(error.InnerException);
         }
     }
 }
