@@ -144,14 +144,6 @@ namespace CalroVex.Utils
             if (this._frameCounter != this._image.Frames.Length - 1)
             {
                 Frame nextFrame = this._image.Frames[this._frameCounter];
-                // The snapshot is taken only when the outgoing frame is not restored to
-                // "previous", so the saved state is the one from before that frame.
-                if (nextFrame.fcTLChunk.DisposeOp != DisposeOps.APNGDisposeOpPrevious)
-                {
-                    this.DisposePreviousBuffer();
-                    this._previousBuffer = new Bitmap(this._currentBuffer);
-                }
-
                 // The outgoing frame's dispose op is applied to its own region before the next
                 // frame is drawn over the canvas.
                 this.DisposeBuffer(
@@ -163,6 +155,15 @@ namespace CalroVex.Utils
                         (int)nextFrame.fcTLChunk.Height),
                     nextFrame.fcTLChunk.DisposeOp,
                     this._previousBuffer);
+
+                // The snapshot a later "previous" restores is the canvas just before the incoming
+                // frame is drawn; after a "previous" dispose the canvas already equals it.
+                if (nextFrame.fcTLChunk.DisposeOp != DisposeOps.APNGDisposeOpPrevious)
+                {
+                    this.DisposePreviousBuffer();
+                    this._previousBuffer = new Bitmap(this._currentBuffer);
+                }
+
                 this._frameCounter++;
 
                 Frame frameAfterNextFrame = this._image.Frames[this._frameCounter];

@@ -164,6 +164,7 @@ namespace CalroVex.Utils
 
                         if (ZoomFactor < 0) ZoomFactor = 0;
                         if (ZoomFactor > MaxZoom) ZoomFactor = MaxZoom;
+                        OffsetAdjust();
                     }
 
                     // drag pic around code

@@ -33,14 +33,14 @@ namespace CalroVex.Utils.PNGLib
 
         /// <summary>
         /// The frame's delay in hundredths of a second (delay_num / delay_den seconds, a
-        /// delay_den of 0 meaning 100).
+        /// delay_den of 0 meaning 100), never less than 1.
         /// </summary>
         public int MillisecondDelayTime
         {
             get
             {
                 int den = this.fcTLChunk.DelayDen == 0 ? 100 : this.fcTLChunk.DelayDen;
-                return this.fcTLChunk.DelayNum * 100 / den;
+                return System.Math.Max(1, this.fcTLChunk.DelayNum * 100 / den);
             }
         }
 

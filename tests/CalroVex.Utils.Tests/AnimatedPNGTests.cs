@@ -69,5 +69,27 @@ namespace CalroVex.Utils.Tests
                 Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(0, 0).ToArgb());
             }
         }
+
+        [Fact]
+        public void BoxPlaysAZeroDelayFrameAndRestoresTheClearedPixelsOnPrevious()
+        {
+            // 3x1: red (None), green 2x1 with delay 0 (Background), blue at (1,0) (Previous), blue at (2,0) (None); sub-frames Over.
+            using (var form = new Form())
+            using (var shot = new Bitmap(3, 1))
+            {
+                var box = new AnimatedPNGBox { Image = new APNG(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "DisposeFrames.png")) };
+                form.Controls.Add(box);
+                form.Show();
+                for (int i = 0; i < 300 && shot.GetPixel(2, 0).ToArgb() != Color.Blue.ToArgb(); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                    box.DrawToBitmap(shot, new Rectangle(0, 0, 3, 1));
+                }
+
+                Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(2, 0).ToArgb());
+                Assert.Equal(box.BackColor.ToArgb(), shot.GetPixel(1, 0).ToArgb());
+            }
+        }
     }
 }

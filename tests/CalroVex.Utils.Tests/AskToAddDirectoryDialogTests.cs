@@ -11,7 +11,7 @@ namespace CalroVex.Utils.Tests
         [InlineData("yesButton", DialogResult.Yes)]
         [InlineData("noButton", DialogResult.No)]
         [InlineData("neverButton", DialogResult.Abort)]
-        public void OpensWithItsTextsAndEachButtonClosesIt(string button, DialogResult expected)
+        public void OpensOnYesWithItsTextsAndEachButtonClosesIt(string button, DialogResult expected)
         {
             using (var dialog = new AskToAddDirectoryDialog())
             using (var timer = new Timer { Interval = 50 })
@@ -23,7 +23,7 @@ namespace CalroVex.Utils.Tests
                     try
                     {
                         var shown = Application.OpenForms.OfType<AskToAddDirectoryDialog>().Single();
-                        texts = string.Join("|", new[] { "labelHeader", "yesButton", "noButton", "neverButton" }.Select(n => shown.Controls.Find(n, true)[0].Text));
+                        texts = string.Join("|", new[] { "labelHeader", "yesButton", "noButton", "neverButton" }.Select(n => shown.Controls.Find(n, true)[0].Text)) + "|" + shown.ActiveControl?.Name;
                         ((Button)shown.Controls.Find(button, true)[0]).PerformClick();
                     }
                     catch (Exception ex)
@@ -35,7 +35,7 @@ namespace CalroVex.Utils.Tests
                 timer.Start();
 
                 DialogResult result = dialog.ShowDialog();
-                Assert.Equal("Add directory|Add this directory to the search list?|Yes|No|Never", dialog.Text + "|" + texts);
+                Assert.Equal("Add directory|Add this directory to the search list?|Yes|No|Never|yesButton", dialog.Text + "|" + texts);
                 Assert.Equal(expected, result);
             }
         }

@@ -23,5 +23,27 @@ namespace CalroVex.Utils.Tests
                 Assert.Equal(400, box.ZoomFactor);
             }
         }
+
+        [Fact]
+        public void ZoomingOutWithTheOverlayKeepsThePannedImageCoveringTheControl()
+        {
+            using (var box = new TAPanZoomPictureBox { Image = new Bitmap(4, 3), Size = new Size(100, 75) })
+            {
+                void Mouse(string name, int x, int y) => typeof(TAPanZoomPictureBox).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+
+                Mouse("OnMouseDown", 5, 5);   // overlay's upper half: zoom in
+                Mouse("OnMouseUp", 5, 5);
+                Mouse("OnMouseDown", 90, 70); // drag the image up-left as far as it goes
+                box.Capture = true;
+                Mouse("OnMouseMove", 0, 0);
+                box.Capture = false;
+                Mouse("OnMouseUp", 0, 0);
+                Assert.Equal(new Point(-2, -1), box.OffsetPoint);
+                Mouse("OnMouseDown", 5, 30);  // overlay's lower half: zoom out
+                Assert.Equal(0, box.ZoomFactor);
+                Assert.Equal(Point.Empty, box.OffsetPoint);
+            }
+        }
     }
 }
