@@ -20,7 +20,7 @@ namespace CalroVex.Utils.Tests
 
             protected override string PrintString
             {
-                get { return "First paragraph of the report.\r\n\r\nSecond paragraph, after a blank line."; }
+                get { return string.Join("\r\n", Enumerable.Range(1, 80).Select(i => "Line " + i)); }
             }
         }
 
@@ -36,7 +36,7 @@ namespace CalroVex.Utils.Tests
                 Assert.False(tab.HandleCmd(new MenuItemWrapper("FileOpen")));
 
                 string pdf = PrintedPdf(() => Answer(f => f.AcceptButton.PerformClick(), () => Assert.True(tab.HandleCmd(mi))));
-                Assert.Matches(@"Pages: +1\n", Run("pdfinfo", pdf));
+                Assert.Matches(@"Pages: +2\n", Run("pdfinfo", pdf));
                 Assert.Empty(TestHost.Instance.Notes);
             }
         }
@@ -60,6 +60,8 @@ namespace CalroVex.Utils.Tests
             string text = Run("pdftotext", pdf + " -");
             Assert.Contains("Main title", text);
             Assert.Contains("Sub title", text);
+            Assert.DoesNotContain("#HEADER", text);
+            Assert.DoesNotContain("#SUBHEADER", text);
             Assert.DoesNotContain(longLine, text);
             Assert.Contains(longLine, string.Concat(text.Where(c => !char.IsWhiteSpace(c))));
             Match size = Regex.Match(Run("pdfinfo", pdf), @"Page size: +([\d.]+) x ([\d.]+)");
