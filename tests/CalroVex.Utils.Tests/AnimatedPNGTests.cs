@@ -51,44 +51,44 @@ namespace CalroVex.Utils.Tests
         [Fact]
         public void BoxOnAShownFormDrawsTheNextFrameAfterATick()
         {
-            using (var form = new Form())
-            using (var shot = new Bitmap(8, 8))
+            Play(File3, new Point(3, 3), Color.Lime, (box, shot) =>
             {
-                var box = new AnimatedPNGBox { Image = new APNG(File3) };
-                form.Controls.Add(box);
-                form.Show();
-                for (int i = 0; i < 300 && shot.GetPixel(3, 3).ToArgb() != Color.Lime.ToArgb(); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                    box.DrawToBitmap(shot, new Rectangle(0, 0, 8, 8));
-                }
-
                 Assert.Equal(new Size(8, 8), box.Size);
                 Assert.Equal(Color.Lime.ToArgb(), shot.GetPixel(3, 3).ToArgb());
                 Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(0, 0).ToArgb());
-            }
+            });
         }
 
         [Fact]
         public void BoxPlaysAZeroDelayFrameAndRestoresTheClearedPixelsOnPrevious()
         {
             // 3x1: red (None), green 2x1 with delay 0 (Background), blue at (1,0) (Previous), blue at (2,0) (None); sub-frames Over.
-            using (var form = new Form())
-            using (var shot = new Bitmap(3, 1))
+            Play(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "DisposeFrames.png"), new Point(2, 0), Color.Blue, (box, shot) =>
             {
-                var box = new AnimatedPNGBox { Image = new APNG(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "DisposeFrames.png")) };
-                form.Controls.Add(box);
-                form.Show();
-                for (int i = 0; i < 300 && shot.GetPixel(2, 0).ToArgb() != Color.Blue.ToArgb(); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                    box.DrawToBitmap(shot, new Rectangle(0, 0, 3, 1));
-                }
-
                 Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(2, 0).ToArgb());
                 Assert.Equal(box.BackColor.ToArgb(), shot.GetPixel(1, 0).ToArgb());
+            });
+        }
+
+        // Shows the file in a box on a form and draws the box until the pixel has the colour, or 3 s have passed.
+        static void Play(string file, Point pixel, Color colour, Action<AnimatedPNGBox, Bitmap> check)
+        {
+            using (var form = new Form())
+            {
+                var box = new AnimatedPNGBox { Image = new APNG(file) };
+                form.Controls.Add(box);
+                form.Show();
+                using (var shot = new Bitmap(box.Width, box.Height))
+                {
+                    for (int i = 0; i < 300 && shot.GetPixel(pixel.X, pixel.Y).ToArgb() != colour.ToArgb(); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                        box.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                    }
+
+                    check(box, shot);
+                }
             }
         }
     }

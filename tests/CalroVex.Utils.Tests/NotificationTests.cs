@@ -13,7 +13,6 @@ namespace CalroVex.Utils.Tests
         public void MainAppNotifyReachesTheHost()
         {
             var host = TestHost.Install();
-            host.Notes.Clear();
             MainAppNotify.NotifyDialog(NotificationLevel.Warning, 7, "dialog");
             MainAppNotify.NotifyNoDialog(NotificationLevel.Error, 8, "no dialog");
             MainAppNotify.NotifyDialogDebug("debug");

@@ -27,7 +27,7 @@ namespace CalroVex.Utils.Tests
         [Fact]
         public void FilePrintCommandPrintsTheTab()
         {
-            TestHost.Install().Notes.Clear();
+            TestHost.Install();
             using (var tab = new TextTab())
             {
                 var mi = new MenuItemWrapper(new MenuItem { Tag = "FilePrint", Enabled = false });

@@ -13,7 +13,6 @@ namespace CalroVex.Utils.Tests
         public void RunsDueClientsInPriorityOrderAndReportsAFailingOne()
         {
             var host = TestHost.Install();
-            host.Notes.Clear();
             var scheduler = new Scheduler();
             var calls = new List<string>();
             EventHandler low = (s, e) => calls.Add("low");

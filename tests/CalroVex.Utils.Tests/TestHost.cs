@@ -12,7 +12,7 @@ namespace CalroVex.Utils.Tests
 {
     /// <summary>
     /// The caller's part: the host program that sets CalroVex.MainApp.App. Notifications are
-    /// recorded in Notes. Use TestHost.Install() to set it.
+    /// recorded in Notes. TestHost.Install() sets it and clears Notes.
     /// </summary>
     public class TestHost : IMainApp, INotifyable2
     {
@@ -31,6 +31,7 @@ namespace CalroVex.Utils.Tests
         public static TestHost Install()
         {
             MainApp.App = Instance;
+            Instance.Notes.Clear();
             return Instance;
         }
 
