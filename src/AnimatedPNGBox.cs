@@ -100,7 +100,7 @@ namespace CalroVex.Utils
                 Form parentForm = this.FindForm();
                 if (parentForm != null)
                 {
-                    parentForm.FormClosing += new FormClosingEventHandler(this.AnimatedPNGBoxFormClosing);
+                    parentForm.FormClosed += new FormClosedEventHandler(this.AnimatedPNGBoxFormClosed);
                     this._parentFound = true;
                 }
             }
@@ -111,8 +111,7 @@ namespace CalroVex.Utils
             {
                 this.UpdateUI();
                 // The delay is multiplied by 10 to get milliseconds; a delay of 5 gives an
-                // interval of 50 ms. A delay of 0 would make the Timer setter throw, since
-                // Interval must be at least 1.
+                // interval of 50 ms. The delay is never below 1, as Interval must be at least 1.
                 this._animationTimer.Interval = this._image.Frames[this._frameCounter].MillisecondDelayTime * 10;
             }
 
@@ -123,7 +122,7 @@ namespace CalroVex.Utils
             }
         }
 
-        private void AnimatedPNGBoxFormClosing(object sender, FormClosingEventArgs e)
+        private void AnimatedPNGBoxFormClosed(object sender, FormClosedEventArgs e)
         {
             // Set before stopping so a tick already in progress does not restart the timer.
             this._closing = true;
@@ -132,16 +131,15 @@ namespace CalroVex.Utils
 
         private void UpdateUI()
         {
-            // A null buffer marks a fresh start after a new image, and the canvas is seeded from
-            // the current frame.
+            // A null buffer marks a fresh start after a new image: the canvas is seeded from the
+            // current frame, frame 0, which this tick shows.
             if (this._currentBuffer == null)
             {
                 this._currentBuffer = new Bitmap(this._image.Frames[this._frameCounter].GetImage());
             }
-
             // The last frame wraps to frame 0 in the else branch, so the index never goes past the
             // end of Frames.
-            if (this._frameCounter != this._image.Frames.Length - 1)
+            else if (this._frameCounter != this._image.Frames.Length - 1)
             {
                 Frame nextFrame = this._image.Frames[this._frameCounter];
                 // The outgoing frame's dispose op is applied to its own region before the next
@@ -167,13 +165,17 @@ namespace CalroVex.Utils
                 this._frameCounter++;
 
                 Frame frameAfterNextFrame = this._image.Frames[this._frameCounter];
-                this.RenderNextFrame(
-                    this._currentBuffer,
-                    new Point(
-                        (int)frameAfterNextFrame.fcTLChunk.XOffset,
-                        (int)frameAfterNextFrame.fcTLChunk.YOffset),
-                    new Bitmap(this._image.Frames[this._frameCounter].GetImage()),
-                    frameAfterNextFrame.fcTLChunk.BlendOp);
+                using (System.Drawing.Image frameImage = frameAfterNextFrame.GetImage())
+                using (Bitmap nextBitmap = new Bitmap(frameImage))
+                {
+                    this.RenderNextFrame(
+                        this._currentBuffer,
+                        new Point(
+                            (int)frameAfterNextFrame.fcTLChunk.XOffset,
+                            (int)frameAfterNextFrame.fcTLChunk.YOffset),
+                        nextBitmap,
+                        frameAfterNextFrame.fcTLChunk.BlendOp);
+                }
             }
             else
             {
@@ -182,11 +184,15 @@ namespace CalroVex.Utils
                 this._frameCounter = 0;
                 this.DisposePreviousBuffer();
                 this.ClearFrame(this._currentBuffer);
-                this.RenderNextFrame(
-                    this._currentBuffer,
-                    Point.Empty,
-                    new Bitmap(this._image.Frames[this._frameCounter].GetImage()),
-                    BlendOps.APNGBlendOpSource);
+                using (System.Drawing.Image frameImage = this._image.Frames[this._frameCounter].GetImage())
+                using (Bitmap nextBitmap = new Bitmap(frameImage))
+                {
+                    this.RenderNextFrame(
+                        this._currentBuffer,
+                        Point.Empty,
+                        nextBitmap,
+                        BlendOps.APNGBlendOpSource);
+                }
             }
 
             this.Invalidate();

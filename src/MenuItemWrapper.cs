@@ -163,8 +163,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         featureName = (ContainedClass as MenuItem).Text;
-                    else if (ContainedClass is ToolStripButton)
-                        featureName = (ContainedClass as ToolStripButton).Text;
+                    else if (ContainedClass is ToolStripItem)
+                        featureName = (ContainedClass as ToolStripItem).Text;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         featureName = (ContainedClass as IMenuItemWrapperControlHost).Text;
 
@@ -179,8 +179,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         (ContainedClass as MenuItem).Text = value;
-                    else if (ContainedClass is ToolStripButton)
-                        (ContainedClass as ToolStripButton).Text = value;
+                    else if (ContainedClass is ToolStripItem)
+                        (ContainedClass as ToolStripItem).Text = value;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         (ContainedClass as IMenuItemWrapperControlHost).Text = value;
                 }
@@ -200,8 +200,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         menuText = (ContainedClass as MenuItem).Text;
-                    else if (ContainedClass is ToolStripButton)
-                        menuText = (ContainedClass as ToolStripButton).Text;
+                    else if (ContainedClass is ToolStripItem)
+                        menuText = (ContainedClass as ToolStripItem).Text;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         menuText = (ContainedClass as IMenuItemWrapperControlHost).Text;
 
@@ -214,8 +214,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         (ContainedClass as MenuItem).Text = value;
-                    else if (ContainedClass is ToolStripButton)
-                        (ContainedClass as ToolStripButton).Text = value;
+                    else if (ContainedClass is ToolStripItem)
+                        (ContainedClass as ToolStripItem).Text = value;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         (ContainedClass as IMenuItemWrapperControlHost).Text = value;
                 }
@@ -235,8 +235,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         menuEnabled = (ContainedClass as MenuItem).Enabled;
-                    else if (ContainedClass is ToolStripButton)
-                        menuEnabled = (ContainedClass as ToolStripButton).Enabled;
+                    else if (ContainedClass is ToolStripItem)
+                        menuEnabled = (ContainedClass as ToolStripItem).Enabled;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         menuEnabled = (ContainedClass as IMenuItemWrapperControlHost).Enabled;
 
@@ -253,8 +253,8 @@ namespace CalroVex.Utils
                     // harmless because the object has one type.
                     if (ContainedClass is MenuItem && (ContainedClass as MenuItem).Enabled != value)
                         (ContainedClass as MenuItem).Enabled = value;
-                    else if (ContainedClass is ToolStripButton && (ContainedClass as ToolStripButton).Enabled != value)
-                        (ContainedClass as ToolStripButton).Enabled = value;
+                    else if (ContainedClass is ToolStripItem && (ContainedClass as ToolStripItem).Enabled != value)
+                        (ContainedClass as ToolStripItem).Enabled = value;
                     else if (ContainedClass is IMenuItemWrapperControlHost && (ContainedClass as IMenuItemWrapperControlHost).Enabled != value)
                         (ContainedClass as IMenuItemWrapperControlHost).Enabled = value;
                 }
@@ -273,8 +273,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         menuVisible = (ContainedClass as MenuItem).Visible;
-                    else if (ContainedClass is ToolStripButton)
-                        menuVisible = (ContainedClass as ToolStripButton).Visible;
+                    else if (ContainedClass is ToolStripItem)
+                        menuVisible = (ContainedClass as ToolStripItem).Visible;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         menuVisible = (ContainedClass as IMenuItemWrapperControlHost).Visible;
                 }
@@ -286,8 +286,8 @@ namespace CalroVex.Utils
                 {
                     if (ContainedClass is MenuItem)
                         (ContainedClass as MenuItem).Visible = value;
-                    else if (ContainedClass is ToolStripButton)
-                        (ContainedClass as ToolStripButton).Visible = value;
+                    else if (ContainedClass is ToolStripItem)
+                        (ContainedClass as ToolStripItem).Visible = value;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         (ContainedClass as IMenuItemWrapperControlHost).Visible = value;
                 }
@@ -308,6 +308,8 @@ namespace CalroVex.Utils
                         menuChecked = (ContainedClass as MenuItem).Checked;
                     else if (ContainedClass is ToolStripButton)
                         menuChecked = (ContainedClass as ToolStripButton).Checked;
+                    else if (ContainedClass is ToolStripMenuItem)
+                        menuChecked = (ContainedClass as ToolStripMenuItem).Checked;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         menuChecked = (ContainedClass as IMenuItemWrapperControlHost).Checked;
 
@@ -322,6 +324,8 @@ namespace CalroVex.Utils
                         (ContainedClass as MenuItem).Checked = value;
                     else if (ContainedClass is ToolStripButton)
                         (ContainedClass as ToolStripButton).Checked = value;
+                    else if (ContainedClass is ToolStripMenuItem)
+                        (ContainedClass as ToolStripMenuItem).Checked = value;
                     else if (ContainedClass is IMenuItemWrapperControlHost)
                         (ContainedClass as IMenuItemWrapperControlHost).Checked = value;
                 }
@@ -343,17 +347,17 @@ namespace CalroVex.Utils
                 {
                     return null;
                 }
-                if (ContainedClass is ToolStripButton)
-                    return (ContainedClass as ToolStripButton).Image;
+                if (ContainedClass is ToolStripItem)
+                    return (ContainedClass as ToolStripItem).Image;
                 return null;
             }
             set
             {
-                // Images can be set only on a ToolStripButton. For every other kind the value is
+                // Images can be set only on a ToolStripItem. For every other kind the value is
                 // dropped.
-                if (ContainedClass is ToolStripButton)
+                if (ContainedClass is ToolStripItem)
                 {
-                    (ContainedClass as ToolStripButton).Image = value;
+                    (ContainedClass as ToolStripItem).Image = value;
                 }
             }
         }
@@ -380,7 +384,7 @@ namespace CalroVex.Utils
             }
             else
             {
-                ToolStripButton tsmi = ContainedClass as ToolStripButton;
+                ToolStripItem tsmi = ContainedClass as ToolStripItem;
                 if (tsmi != null)
                 {
                     title = tsmi.Text;
@@ -414,7 +418,7 @@ namespace CalroVex.Utils
             }
             else
             {
-                ToolStripButton tsmi = ContainedClass as ToolStripButton;
+                ToolStripItem tsmi = ContainedClass as ToolStripItem;
                 if (tsmi != null)
                 {
                     tsmi.Text = title;

@@ -44,6 +44,10 @@ namespace CalroVex.Utils
         /// Posted to the open dialog to press the button whose ID is in wParam.
         /// </summary>
         private const UInt32 TDM_CLICK_BUTTON = WM_USER + 102;
+        /// <summary>
+        /// Posted to a plain MessageBox to press the button whose ID is in wParam.
+        /// </summary>
+        private const UInt32 WM_COMMAND = 0x0111;
 
         [Flags]
         private enum TaskDialogButtons
@@ -154,8 +158,8 @@ namespace CalroVex.Utils
 
         private static bool _isVistaMessageBox = false;
         /// <summary>
-        /// Static and set by each public entry point before ShowMe runs, so it applies to whichever
-        /// box was requested last.
+        /// Static and set by each public entry point before ShowMe runs; ShowMe sends its close
+        /// notice by the value it started with.
         /// </summary>
         private static bool SendRequest = false;
   
@@ -167,7 +171,7 @@ namespace CalroVex.Utils
 
             // The dialog must run on the UI thread. The result comes back through the captured
             // local variable.
-            if (CalroVex.MainApp.App.InvokeRequiredForUI)
+            if (CalroVex.MainApp.App != null && CalroVex.MainApp.App.InvokeRequiredForUI)
                 CalroVex.MainApp.App.InvokeForUI(new MethodInvoker(() => ShowMe(owner, title, mainInstructions, buttons, icon, content, out returnResult)));
             else
                 ShowMe(owner, title, mainInstructions, buttons, icon, content, out returnResult);
@@ -189,6 +193,8 @@ namespace CalroVex.Utils
         private static void ShowMe(IWin32Window owner, string title, string mainInstructions, MessageBoxButtons buttons, MessageBoxIcon icon, string content, out DialogResult returnResult)
         {
             _messageBoxTitle = title;
+            // Another box shown while this one is open may change SendRequest.
+            bool sendRequest = SendRequest;
 
             // Shows a message or hide a message
             DoSendRequest(new object[] { -1, (int)buttons, title, mainInstructions, content });
@@ -225,6 +231,7 @@ namespace CalroVex.Utils
             }           
 
             // Closees the message on the virtual monitor
+            SendRequest = sendRequest;
             DoSendRequest(new object[] { 1 });
         }
 
@@ -234,7 +241,7 @@ namespace CalroVex.Utils
         /// </summary>
         public static void CloseMessageBox(TaskDialogResult result)
         {
-            if (CalroVex.MainApp.App.InvokeRequiredForUI)
+            if (CalroVex.MainApp.App != null && CalroVex.MainApp.App.InvokeRequiredForUI)
                 CalroVex.MainApp.App.InvokeForUI(new MethodInvoker(() => CloseMessageMethod(result)));
             else
                 CloseMessageMethod(result);
@@ -255,7 +262,7 @@ namespace CalroVex.Utils
             // If no window carries the stored title, nothing is posted.
             IntPtr handle = FindWindowByCaption(IntPtr.Zero, _messageBoxTitle);
 			if (handle != IntPtr.Zero)
-            PostMessage(handle, TDM_CLICK_BUTTON, resultInt, 0);
+            PostMessage(handle, _isVistaMessageBox ? TDM_CLICK_BUTTON : WM_COMMAND, resultInt, 0);
         }
 
         /// <summary>
@@ -286,7 +293,7 @@ namespace CalroVex.Utils
             // Turns on mirroring to the external display for this box.
             SendRequest = true;
 
-            if (CalroVex.MainApp.App.InvokeRequiredForUI)
+            if (CalroVex.MainApp.App != null && CalroVex.MainApp.App.InvokeRequiredForUI)
                 CalroVex.MainApp.App.InvokeForUI(new MethodInvoker(() => ShowMe(owner, title, mainInstructions, buttons, icon, content, out returnResult)));
             else
                 ShowMe(owner, title, mainInstructions, buttons, icon, content, out returnResult);

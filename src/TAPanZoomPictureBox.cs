@@ -17,8 +17,8 @@ namespace CalroVex.Utils
         const int MaxZoom = 400;                    // +/- %
         const int ZoomPixelPercent = 2;             // changes to zoom apply this percent per mousewheel action                        
         /// <summary>
-        /// Index 0 is the idle overlay. Indices 1 and 2 are used for the top and bottom half while
-        /// the left button is held, and 3 and 4 otherwise.
+        /// Index 0 is the idle overlay. Indices 1 and 2 are the top and bottom half under the
+        /// pointer, and 3 and 4 the same halves while the left button is held.
         /// </summary>
         Bitmap[] _zoomControls = new Bitmap[5];
 
@@ -77,9 +77,9 @@ namespace CalroVex.Utils
 
             if (mLocation.Y < overlay.Height && mLocation.X < overlay.Width)
                 if (mLocation.Y < overlay.Height / 2)
-                    overlay = _zoomControls[Control.MouseButtons == MouseButtons.Left ? 1 : 3];
+                    overlay = _zoomControls[Control.MouseButtons == MouseButtons.Left ? 3 : 1];
                 else
-                    overlay = _zoomControls[Control.MouseButtons == MouseButtons.Left ? 2 : 4];
+                    overlay = _zoomControls[Control.MouseButtons == MouseButtons.Left ? 4 : 2];
             
             // The overlay is drawn only while focused. OnMouseDown takes focus.
             if (this.Focused)
@@ -165,6 +165,7 @@ namespace CalroVex.Utils
                         if (ZoomFactor < 0) ZoomFactor = 0;
                         if (ZoomFactor > MaxZoom) ZoomFactor = MaxZoom;
                         OffsetAdjust();
+                        this.Invalidate();
                     }
 
                     // drag pic around code
@@ -189,6 +190,13 @@ namespace CalroVex.Utils
                 OffsetAdjust();
                 this.Invalidate();
             }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (Bitmap zoomControl in _zoomControls)
+                    zoomControl.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

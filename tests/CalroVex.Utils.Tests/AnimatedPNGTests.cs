@@ -49,6 +49,12 @@ namespace CalroVex.Utils.Tests
         }
 
         [Fact]
+        public void BoxShowsTheFirstFrameFirst()
+        {
+            Play(File3, Point.Empty, Color.Red, (box, shot) => Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(3, 3).ToArgb()));
+        }
+
+        [Fact]
         public void BoxOnAShownFormDrawsTheNextFrameAfterATick()
         {
             Play(File3, new Point(3, 3), Color.Lime, (box, shot) =>

@@ -14,6 +14,10 @@ namespace CalroVex.Utils.Tests
             Assert.Equal("a|b", wrapper.Parameter);
             Assert.Equal(new object[] { "Open", false, true }, new object[] { button.Text, button.Enabled, button.Checked });
 
+            var menuItem = new ToolStripMenuItem("Save") { Tag = "FileSave" };
+            var wrapped = new MenuItemWrapper(menuItem) { Enabled = false, Checked = true };
+            Assert.Equal(new object[] { "Save", false, true }, new object[] { wrapped.Text, menuItem.Enabled, menuItem.Checked });
+
             var alone = new MenuItemWrapperNoContainer("EditUndo") { Text = "Undo", Enabled = true, Checked = true };
             Assert.Equal("EditUndo", alone.MenuCmd);
             Assert.Equal(new object[] { "Undo", true, true }, new object[] { alone.Text, alone.Enabled, alone.Checked });

@@ -46,11 +46,23 @@ namespace CalroVex.Utils.Tests
             TestHost.Install();
             using (var trace = new TraceLines())
             {
+                // The host may not be set yet.
+                MainApp.App = null;
                 ClickWhenShown("Plain", "No");
-                Assert.Equal(DialogResult.No, TAMessageBox.Show(null, "Plain", "Question?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, null));
+                Assert.Equal(DialogResult.No, TAMessageBox.Show("Question?", "Plain", MessageBoxButtons.YesNo, MessageBoxIcon.Question));
                 Assert.Empty(trace.Lines);
+                TestHost.Install();
 
-                ClickWhenShown("Mirrored", "Cancel");
+                // A plain box shown while the mirrored one is open leaves its close notice to come.
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Dispose();
+                    ClickWhenShown("Plain", "OK");
+                    TAMessageBox.Show("Inner", "Plain");
+                    ClickWhenShown("Mirrored", "Cancel");
+                };
+                timer.Start();
                 Assert.Equal(DialogResult.Cancel, TAMessageBox.ShowWithRequest(null, "Mirrored", "Go on?", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, "details"));
                 Assert.Equal(new[]
                 {
