@@ -46,9 +46,11 @@ namespace CalroVex.Utils.PropertyHandling
 
 				if (editorService != null)
 				{
-					FlagsEditorControl flagsEditorControl = new FlagsEditorControl((System.Enum)value, GetResourceManager(value), GetResourceCulture(value));
-					editorService.DropDownControl(flagsEditorControl);
-					return flagsEditorControl.Value;
+					using (FlagsEditorControl flagsEditorControl = new FlagsEditorControl((System.Enum)value, GetResourceManager(value), GetResourceCulture(value)))
+					{
+						editorService.DropDownControl(flagsEditorControl);
+						return flagsEditorControl.Value;
+					}
 				}
 			}
 

@@ -78,12 +78,13 @@ namespace CalroVex.Utils.PropertyHandling
 				{
 					value = new FontProperty(edited);
 
+					// The FontProperty keeps only the name, size and style, so the dialog's font is
+					// released here, and only once if it is the original.
 					if (edited == original)
 					{
-						// Need to explicitly dispose if we are reusing.
-						edited.Dispose();
 						original = null;
 					}
+					edited.Dispose();
 				}
 			}
 

@@ -159,9 +159,10 @@ namespace CalroVex.Utils.PropertyHandling
 
                             string[] arrayValue = stringValue.Split(new char[] { ',' });
 
+                            // Each part is a localized name, as ConvertTo writes it, or an enum name.
                             foreach (string s in arrayValue)
                             {
-                                enumCode |= Convert.ToInt64(Enum.Parse(_type, s, true), culture);
+                                enumCode |= Convert.ToInt64(ConvertFrom(context, culture, s.Trim()), culture);
                             }
 
                             return Enum.ToObject(_type, enumCode);

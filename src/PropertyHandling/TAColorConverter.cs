@@ -226,10 +226,10 @@ namespace CalroVex.Utils.PropertyHandling
                     {
                         return string.Empty;
                     }
-                    else if (c.IsKnownColor)
+                    else if (c.IsKnownColor && !c.IsSystemColor && c != Color.Transparent)
                     {
-                        // Reverse lookup by scanning the table. A known color absent from it, such
-                        // as Transparent, yields an empty string.
+                        // Reverse lookup by scanning the table, which holds these colors. System
+                        // colors and Transparent print their components below.
                         return FindColorName(c);
                     }
                     else

@@ -23,6 +23,8 @@ namespace CalroVex.Utils.Tests
                 var read = (TAColorProperty)converter.ConvertFrom(null, CultureInfo.InvariantCulture, written);
                 Assert.Equal(colour.ToArgb(), read.Color.ToArgb());
             }
+            string system = converter.ConvertToString(new TAColorProperty(SystemColors.Control));
+            Assert.Equal(SystemColors.Control.ToArgb(), ((TAColorProperty)converter.ConvertFromString(system)).Color.ToArgb());
 
             var text = new ResourceManager("CalroVex.Utils.utilResources", typeof(TAColorConverter).Assembly).GetString("InvalidColor");
             Assert.Equal(string.Format(text, "nocolour"), Assert.Throws<ArgumentException>(() => converter.ConvertFromString("nocolour")).Message);

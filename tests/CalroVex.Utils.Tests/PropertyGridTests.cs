@@ -11,6 +11,7 @@ namespace CalroVex.Utils.Tests
 {
     public class PropertyGridTests
     {
+        [Flags]
         public enum Level { Low = 10, High = 20 }
 
         static readonly Dictionary<string, string> Table = new Dictionary<string, string>
@@ -71,6 +72,7 @@ namespace CalroVex.Utils.Tests
             var level = new LevelConverter();
             Assert.Equal(Level.Low, level.ConvertFromString("Niedrig"));
             Assert.Equal("Hoch", level.ConvertToString(Level.High));
+            Assert.Equal(Level.Low | Level.High, level.ConvertFromString(level.ConvertToString(Level.Low | Level.High)));
             Assert.Throws<FormatException>(() => level.ConvertFromString("Mittel"));
 
             var yesNo = new YesNoBooleanConverter();
