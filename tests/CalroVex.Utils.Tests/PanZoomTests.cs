@@ -40,7 +40,11 @@ namespace CalroVex.Utils.Tests
                 box.Capture = false;
                 Mouse("OnMouseUp", 0, 0);
                 Assert.Equal(new Point(-2, -1), box.OffsetPoint);
+                box.CreateControl();
+                int invalidated = 0;
+                box.Invalidated += (s, e) => invalidated++;
                 Mouse("OnMouseDown", 5, 30);  // overlay's lower half: zoom out
+                Assert.Equal(1, invalidated);
                 Assert.Equal(0, box.ZoomFactor);
                 Assert.Equal(Point.Empty, box.OffsetPoint);
             }

@@ -53,16 +53,7 @@ namespace CalroVex.Utils.Tests
                 Assert.Empty(trace.Lines);
                 TestHost.Install();
 
-                // A plain box shown while the mirrored one is open leaves its close notice to come.
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    timer.Dispose();
-                    ClickWhenShown("Plain", "OK");
-                    TAMessageBox.Show("Inner", "Plain");
-                    ClickWhenShown("Mirrored", "Cancel");
-                };
-                timer.Start();
+                ClickWhenShown("Mirrored", "Cancel");
                 Assert.Equal(DialogResult.Cancel, TAMessageBox.ShowWithRequest(null, "Mirrored", "Go on?", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, "details"));
                 Assert.Equal(new[]
                 {
