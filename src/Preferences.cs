@@ -214,25 +214,25 @@ namespace CalroVex.Utils {
         {
             switch(tc)
             {
-                // A bool passed to SetValue is stored as the string "True" or "False", so it is
-                // parsed rather than unboxed.
+                // SetValue stores only an int as a DWORD; a bool, short, double, float, ushort or
+                // uint is stored as its string, so it is parsed rather than unboxed.
                 case TypeCode.Boolean:
                     return bool.Parse((string)o);
                 case TypeCode.Int16:
-                    return (short)o;
-                // The other cases unbox, so they succeed only when the registry returns exactly
-                // that type, e.g. an int read back from a DWORD; anything else throws and the
-                // caller returns its default.
+                    return short.Parse((string)o);
+                // The int and string cases unbox, so they succeed only when the registry returns
+                // exactly that type, e.g. an int read back from a DWORD; anything else throws and
+                // the caller returns its default.
                 case TypeCode.Int32:
                     return (int)o;
                 case TypeCode.Double:
-                    return (double)o;
+                    return double.Parse((string)o);
                 case TypeCode.Single:
-                    return (float)o;
+                    return float.Parse((string)o);
                 case TypeCode.UInt16:
-                    return (ushort)o;
+                    return ushort.Parse((string)o);
                 case TypeCode.UInt32:
-                    return (uint)o;
+                    return uint.Parse((string)o);
                 case TypeCode.String:
                     return (string)o;
                 default:

@@ -20,6 +20,8 @@ namespace CalroVex.Utils.Tests
                 Assert.True(prefs.SetUserSetting("Count", 5));
                 Assert.True(prefs.SetUserSetting("Window", "Title", "main"));
                 Assert.Equal(5, prefs.GetUserSetting("Count", 0));
+                Assert.True(prefs.SetUserSetting("Ratio", 2.5));
+                Assert.Equal(2.5, prefs.GetUserSetting("Ratio", 0.0));
                 Assert.Equal("main", prefs.GetUserSetting("Window", "Title", "none"));
                 Assert.Equal("none", prefs.GetUserSetting("Window", "Missing", "none"));
 
