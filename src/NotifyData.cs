@@ -573,8 +573,13 @@ namespace CalroVex.Utils
                     if (fromFile)
                         this.timeOffset = reader.ReadInt64();
 
+                    // Strings shorter than their counted two bytes per character leave zeros
+                    // before the checksum, which is always the final 4 bytes.
+                    reader.BaseStream.Seek(-4, SeekOrigin.End);
                     this.checksum = reader.ReadUInt32();
-                    validData = true;
+                    uint checksumCheck = ComputeChecksum(data, (ulong)(data.Length - 4));
+                    if (this.checksum == checksumCheck)
+                        validData = true;
                 }
             }
             catch (Exception)
@@ -689,14 +694,18 @@ namespace CalroVex.Utils
                 writer.Write("");
             }
 
-            // Only file records carry timeOffset. It sits just before the checksum, and readers
-            // add 8 bytes for it when fromFile is true.
+            // Only file records carry timeOffset. It follows the message, and readers add 8 bytes
+            // for it when fromFile is true.
             if (toFile)
                 writer.Write(timeOffset);
 
             // This runs after every other field is written, because the checksum covers all bytes
-            // before the final 4. The checksum is then written into those final 4 bytes.
+            // before the final 4. The checksum is then written into those final 4 bytes; fields
+            // that already reach into them fail like a write past the array.
             this.checksum = ComputeChecksum(data, (ulong)(this.byteCount - 4));
+            if (stream.Position > (long)this.byteCount - 4)
+                throw new NotSupportedException();
+            stream.Position = (long)this.byteCount - 4;
             writer.Write(this.checksum);
             return data;
         }

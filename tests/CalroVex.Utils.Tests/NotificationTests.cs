@@ -40,6 +40,9 @@ namespace CalroVex.Utils.Tests
             Assert.True(read.validData);
             AssertSame(first, read);
             Assert.Equal("20-01-02 15:04:05.000", read.TimeSentString);
+            byte[] changed = first.SerializeDataToByteArray(false);
+            changed[55]++;      // a letter of the machine ID
+            Assert.False(new NotifyData(changed).validData);
 
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + NotifyRecord.LifelineFileExtension);
             try
