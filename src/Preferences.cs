@@ -260,9 +260,10 @@ namespace CalroVex.Utils {
         /// <returns>Registry Subkey</returns>
         public RegistryKey GetUserKey(string key, string subkey)
         {
-            RegistryKey k = _userRegKey.CreateSubKey(key);
-            k = k.CreateSubKey(subkey);
-            return k;
+            using (RegistryKey k = _userRegKey.CreateSubKey(key))
+            {
+                return k.CreateSubKey(subkey);
+            }
         }
 
         /// <summary>
@@ -286,9 +287,11 @@ namespace CalroVex.Utils {
         {
             // Opened read-only and never created, so a missing key yields null without touching
             // the registry.
-            RegistryKey k = _userRegKey.OpenSubKey(key);
-            if (k != null)
-                return k.GetValue(subKey);
+            using (RegistryKey k = _userRegKey.OpenSubKey(key))
+            {
+                if (k != null)
+                    return k.GetValue(subKey);
+            }
             return null;
 
         }
@@ -331,12 +334,14 @@ namespace CalroVex.Utils {
         {
             // Opened writable because a value is deleted through it. The existence check avoids
             // the exception DeleteValue throws for a missing name.
-            var k = _userRegKey.OpenSubKey(key, true);
-            if (k != null)
+            using (var k = _userRegKey.OpenSubKey(key, true))
             {
-                var exists = k.GetValueNames().Any(x => x == value);
-                if (exists)
-                    k.DeleteValue(value);
+                if (k != null)
+                {
+                    var exists = k.GetValueNames().Any(x => x == value);
+                    if (exists)
+                        k.DeleteValue(value);
+                }
             }
         }
 
@@ -349,11 +354,13 @@ namespace CalroVex.Utils {
         /// <returns>True if successful</returns>
         public bool SetUserSetting(string key, string subKey, object o)
         {
-            RegistryKey k = _userRegKey.CreateSubKey(key);
-            if (k != null)
+            using (RegistryKey k = _userRegKey.CreateSubKey(key))
             {
-                k.SetValue(subKey, o);
-                return true;
+                if (k != null)
+                {
+                    k.SetValue(subKey, o);
+                    return true;
+                }
             }
             return false;
         }
@@ -369,12 +376,16 @@ namespace CalroVex.Utils {
             Font f = null;
             // Opened read-only so that a missing key or subkey returns null instead of being
             // created.
-            RegistryKey k = _userRegKey.OpenSubKey(key);
-            if (k != null)
+            using (RegistryKey k = _userRegKey.OpenSubKey(key))
             {
-                RegistryKey k1 = k.OpenSubKey(subkey);
-                if (k1 != null)
-                    f = readRegFont(k1);
+                if (k != null)
+                {
+                    using (RegistryKey k1 = k.OpenSubKey(subkey))
+                    {
+                        if (k1 != null)
+                            f = readRegFont(k1);
+                    }
+                }
             }
             return f;
         }
@@ -390,14 +401,18 @@ namespace CalroVex.Utils {
         {
             // Both levels are created if missing; an existing font under the same names is
             // overwritten.
-            RegistryKey k = _userRegKey.CreateSubKey(key);
-            if (k != null)
+            using (RegistryKey k = _userRegKey.CreateSubKey(key))
             {
-                RegistryKey k2 = k.CreateSubKey(subKey);
-                if (k2 != null)
+                if (k != null)
                 {
-                    writeRegFont(k2, f);
-                    return true;
+                    using (RegistryKey k2 = k.CreateSubKey(subKey))
+                    {
+                        if (k2 != null)
+                        {
+                            writeRegFont(k2, f);
+                            return true;
+                        }
+                    }
                 }
             }
             return false;

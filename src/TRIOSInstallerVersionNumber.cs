@@ -25,14 +25,15 @@ namespace CalroVex.Utils
 
 
             // The native registry path is tried first, then the 32-bit path under WOW6432Node.
-            RegistryKey installed = Registry.LocalMachine.OpenSubKey("SOFTWARE\\CalroVex\\TRIOS") ??
-                                   Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\CalroVex\\TRIOS");
-
-            if (installed != null)
+            using (RegistryKey installed = Registry.LocalMachine.OpenSubKey("SOFTWARE\\CalroVex\\TRIOS") ??
+                                           Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\CalroVex\\TRIOS"))
             {
-                // The cast yields null when BuildNumber is absent.
-                var buildNum = (String)installed.GetValue("BuildNumber");
-                return buildNum;
+                if (installed != null)
+                {
+                    // The cast yields null when BuildNumber is absent.
+                    var buildNum = (String)installed.GetValue("BuildNumber");
+                    return buildNum;
+                }
             }
 
             return "Unknown";
