@@ -484,6 +484,7 @@ namespace CalroVex.Utils
         {
             lock (Key)
             {
+                DisconnectFromPresentationSettings();
                 _presentationSettings = null;
             }
         }

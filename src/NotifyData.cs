@@ -716,13 +716,15 @@ namespace CalroVex.Utils
             bool sentValue = false;
             try
             {
-                UdpClient theClient = new UdpClient();
-                IPEndPoint theEndPoint = new IPEndPoint(toAddress, port);
-                Byte[] data = SerializeDataToByteArray(false);
-                if (data != null)
-                    if (theClient.Send(data, data.Length, theEndPoint) == data.Length)
-                        sentValue = true;
-                theClient.Close();
+                using (UdpClient theClient = new UdpClient())
+                {
+                    IPEndPoint theEndPoint = new IPEndPoint(toAddress, port);
+                    Byte[] data = SerializeDataToByteArray(false);
+                    if (data != null)
+                        if (theClient.Send(data, data.Length, theEndPoint) == data.Length)
+                            sentValue = true;
+                    theClient.Close();
+                }
             }
             catch (Exception)
             {

@@ -1,12 +1,14 @@
 using System;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using CalroVex.PublicInterfaces.Utils.Enums;
 
 namespace CalroVex.Utils
 {
     public class NotifyRecord : NotifyData
     {
-        static UInt64 _instanceMessageCounter = 1;
+        static Int64 _instanceMessageCounter = 0;
 
         public enum NotificationType
         {
@@ -129,8 +131,9 @@ namespace CalroVex.Utils
             string hostName = Dns.GetHostName();
             IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
             IPAddress[] addressList = hostEntry.AddressList;
-            // The last address the host entry lists is used. With no addresses, 0 is stored.
-            SetInternals(notificationTypeIn, notificationNumberIn, messageIn, messageIDIn, senderIDIn, DateTime.Now, addressList.Length > 0 ? addressList[addressList.Length - 1] : new IPAddress(0), machineIDIn, userIDIn);
+            // The last IPv4 address the host entry lists is used. With none, 0 is stored.
+            IPAddress lastIPv4 = Array.FindLast(addressList, a => a.AddressFamily == AddressFamily.InterNetwork);
+            SetInternals(notificationTypeIn, notificationNumberIn, messageIn, messageIDIn, senderIDIn, DateTime.Now, lastIPv4 ?? new IPAddress(0), machineIDIn, userIDIn);
         }
         public NotifyRecord(byte notificationTypeIn, UInt16 notificationNumberIn, String messageIn, UInt32 messageIDIn, Guid senderIDIn, DateTime timeIn, System.Net.IPAddress ipAddressIn, String machineIDIn, String userIDIn)
             : base()
@@ -156,7 +159,7 @@ namespace CalroVex.Utils
             base.ipAddress += (UInt32)(ip[0]);
             // The counter is shared by all records in the process. It starts at 1 and increases by
             // one per record built.
-            base.messageCounter = _instanceMessageCounter++;
+            base.messageCounter = (UInt64)Interlocked.Increment(ref _instanceMessageCounter);
         }
 
 

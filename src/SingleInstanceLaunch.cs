@@ -39,8 +39,10 @@ namespace CalroVex.Utils
                                                     FileName = applicationPath,
                                                     Arguments = arguments
                                                 };
-                    Process p = new Process {StartInfo = psi};
-                    p.Start();
+                    using (Process p = new Process {StartInfo = psi})
+                    {
+                        p.Start();
+                    }
                 }
             }
         }
