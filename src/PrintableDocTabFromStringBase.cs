@@ -102,6 +102,9 @@ namespace CalroVex.Utils
             // PrintPage measures and draws with this font, so it must exist before any page is
             // rendered. DisposePrintDocument releases it.
             _printFont = new Font("Arial", 10);
+            // Every job on this document, also one started from the preview after it rendered,
+            // reads the text from its start.
+            printDoc.BeginPrint += delegate { _streamToPrint = new StringReader(PrintString); };
             printDoc.PrintPage += new PrintPageEventHandler(PrintPage);
             return printDoc;
         }
@@ -167,8 +170,18 @@ namespace CalroVex.Utils
                 else // we're going to go over the line limit, so we'll have to reset the reader and stop
                 {
                     // The line that did not fit goes back in front of the unread text, so the next
-                    // page starts with it.
-                    _streamToPrint = new StringReader(line + Environment.NewLine + _streamToPrint.ReadToEnd());
+                    // page starts with it. A line too long for a whole page prints the part that
+                    // fits here, and only the rest goes back.
+                    int charsFitted = 0, linesFilled;
+                    if (linesprinted == 0)
+                    {
+                        using (StringFormat wholeLines = new StringFormat(StringFormatFlags.LineLimit))
+                        {
+                            ev.Graphics.MeasureString(line, _printFont, ev.MarginBounds.Size, wholeLines, out charsFitted, out linesFilled);
+                            ev.Graphics.DrawString(line.Substring(0, charsFitted), _printFont, Brushes.Black, ev.MarginBounds, wholeLines);
+                        }
+                    }
+                    _streamToPrint = new StringReader(line.Substring(charsFitted) + Environment.NewLine + _streamToPrint.ReadToEnd());
 
                     break;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -18,9 +19,32 @@ namespace CalroVex.Utils.Tests
         {
             public TextTab() : base(null, null) { }
 
+            public string Content = string.Join("\r\n", Enumerable.Range(1, 80).Select(i => "Line " + i));
+
             protected override string PrintString
             {
-                get { return string.Join("\r\n", Enumerable.Range(1, 80).Select(i => "Line " + i)); }
+                get { return Content; }
+            }
+        }
+
+        /// <summary>
+        /// Counts the pages of the document in the open print preview, at most 50 a job.
+        /// </summary>
+        private class PageCounter : IMessageFilter
+        {
+            public PrintDocument Doc;
+            public int Pages;
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                Count(Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault());
+                return false;
+            }
+
+            public void Count(PrintPreviewDialog preview)
+            {
+                if (Doc == null && preview != null)
+                    (Doc = preview.Document).PrintPage += (s, e) => e.HasMorePages &= ++Pages < 50;
             }
         }
 
@@ -39,6 +63,45 @@ namespace CalroVex.Utils.Tests
                 Assert.Matches(@"Pages: +2\n", Run("pdfinfo", pdf));
                 Assert.Empty(TestHost.Instance.Notes);
             }
+        }
+
+        [Fact]
+        public void PreviewShowsEveryPageAndPrintsThemAgain()
+        {
+            TestHost.Install();
+            using (var tab = new TextTab())
+            {
+                Assert.Equal(new[] { 2, 2 }, PreviewThenPrint(tab));
+                tab.Content = string.Concat(Enumerable.Repeat("word ", 5000));
+                Assert.InRange(PreviewThenPrint(tab)[0], 2, 20);
+            }
+        }
+
+        /// <summary>
+        /// Gives the pages that the tab's print preview renders, then those that printing from it
+        /// (what its Print button does) gives.
+        /// </summary>
+        private static int[] PreviewThenPrint(PrintableDocTabFromStringBase tab)
+        {
+            var counter = new PageCounter();
+            var pages = new int[2];
+            Application.AddMessageFilter(counter);
+            Answer(f =>
+            {
+                counter.Count((PrintPreviewDialog)f);
+                for (int i = 0; i < 100 && counter.Pages == 0; i++)
+                {
+                    Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                pages[0] = counter.Pages;
+                counter.Pages = 0;
+                counter.Doc.Print();
+                pages[1] = counter.Pages;
+                f.Close();
+            }, tab.OnPrintPreview);
+            Application.RemoveMessageFilter(counter);
+            return pages;
         }
 
         [Fact]
