@@ -352,7 +352,7 @@ namespace CalroVex.Utils
 			pageSetup.AllowOrientation = true;
 			pageSetup.AllowPaper = true;
 			pageSetup.AllowPrinter = true;
-			pageSetup.PageSettings.Margins = Settings.Default.Print_Margins;
+			pageSetup.PageSettings.Margins = Settings.Default.Print_Margins ?? _docToPrint.DefaultPageSettings.Margins;
 			pageSetup.PageSettings.Landscape = Settings.Default.Print_Landscape;
 			pageSetup.PageSettings.PaperSource = Settings.Default.Print_PaperSource;
 			pageSetup.PageSettings.PaperSize = Settings.Default.Print_PaperSize;

@@ -109,6 +109,8 @@ namespace CalroVex.Utils.Tests
         {
             TestHost.Install().MainForm = new Form();
             string longLine = string.Concat(Enumerable.Repeat("0123456789", 30));
+            var settings = typeof(TaListPrinter).Assembly.GetType("CalroVex.Utils.Properties.Settings");
+            settings.GetProperty("Print_Margins").SetValue(settings.GetProperty("Default").GetValue(null), null); // no margins saved
             using (var setup = new TaListPrinter())
             {
                 Answer(f =>
