@@ -120,6 +120,7 @@ namespace CalroVex.Utils
                 // Detaching the handler stops the document from keeping this tab alive through the
                 // PrintPage delegate.
                 printDoc.PrintPage -= new PrintPageEventHandler(PrintPage);
+                printDoc.Dispose();
             }
 
             if (_printFont != null)

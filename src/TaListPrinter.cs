@@ -259,7 +259,7 @@ namespace CalroVex.Utils
 
 		private float CheckNewPage(PrintPageEventArgs e, float runningHeight, ref int index, ref int lineCounter, ref bool isNewPage)
 		{
-			if (runningHeight >= e.MarginBounds.Height && index + 1 < _textToPrint.Count)
+			if (runningHeight >= e.MarginBounds.Bottom && index + 1 < _textToPrint.Count)
 			{
 				runningHeight = e.MarginBounds.Top;
 				lineCounter = 0;
@@ -342,6 +342,7 @@ namespace CalroVex.Utils
 			printPreview.Document = _docToPrint;
 			printPreview.WindowState = FormWindowState.Maximized;
 			printPreview.ShowDialog();
+			printPreview.Dispose();
 		}
 
 		public void PageSetup()
