@@ -141,22 +141,22 @@ namespace CalroVex.Utils
             // end of Frames.
             else if (this._frameCounter != this._image.Frames.Length - 1)
             {
-                Frame nextFrame = this._image.Frames[this._frameCounter];
+                Frame currentFrame = this._image.Frames[this._frameCounter];
                 // The outgoing frame's dispose op is applied to its own region before the next
                 // frame is drawn over the canvas.
                 this.DisposeBuffer(
                     this._currentBuffer,
                     new Rectangle(
-                        (int)nextFrame.fcTLChunk.XOffset,
-                        (int)nextFrame.fcTLChunk.YOffset,
-                        (int)nextFrame.fcTLChunk.Width,
-                        (int)nextFrame.fcTLChunk.Height),
-                    nextFrame.fcTLChunk.DisposeOp,
+                        (int)currentFrame.fcTLChunk.XOffset,
+                        (int)currentFrame.fcTLChunk.YOffset,
+                        (int)currentFrame.fcTLChunk.Width,
+                        (int)currentFrame.fcTLChunk.Height),
+                    currentFrame.fcTLChunk.DisposeOp,
                     this._previousBuffer);
 
                 // The snapshot a later "previous" restores is the canvas just before the incoming
                 // frame is drawn; after a "previous" dispose the canvas already equals it.
-                if (nextFrame.fcTLChunk.DisposeOp != DisposeOps.APNGDisposeOpPrevious)
+                if (currentFrame.fcTLChunk.DisposeOp != DisposeOps.APNGDisposeOpPrevious)
                 {
                     this.DisposePreviousBuffer();
                     this._previousBuffer = new Bitmap(this._currentBuffer);
@@ -164,17 +164,17 @@ namespace CalroVex.Utils
 
                 this._frameCounter++;
 
-                Frame frameAfterNextFrame = this._image.Frames[this._frameCounter];
-                using (System.Drawing.Image frameImage = frameAfterNextFrame.GetImage())
+                Frame nextFrame = this._image.Frames[this._frameCounter];
+                using (System.Drawing.Image frameImage = nextFrame.GetImage())
                 using (Bitmap nextBitmap = new Bitmap(frameImage))
                 {
                     this.RenderNextFrame(
                         this._currentBuffer,
                         new Point(
-                            (int)frameAfterNextFrame.fcTLChunk.XOffset,
-                            (int)frameAfterNextFrame.fcTLChunk.YOffset),
+                            (int)nextFrame.fcTLChunk.XOffset,
+                            (int)nextFrame.fcTLChunk.YOffset),
                         nextBitmap,
-                        frameAfterNextFrame.fcTLChunk.BlendOp);
+                        nextFrame.fcTLChunk.BlendOp);
                 }
             }
             else
