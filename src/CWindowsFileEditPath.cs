@@ -29,7 +29,7 @@ namespace CalroVex.Utils
                 return;
             int selectionStart = this.SelectionStart;
             string text = this.Text;
-            bool flag = false;
+            bool keepCaret = false;
             if (!_templateBox)
             {
                 // Outside template mode brackets are never allowed.
@@ -50,7 +50,7 @@ namespace CalroVex.Utils
                             text = text.Remove(this.SelectionStart, indexOfClose - this.SelectionStart + 1);
                             // Caret stays in place after a forward delete, so the length change
                             // must not shift it.
-                            flag = true;
+                            keepCaret = true;
                         }
                     }
                     else if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.Back) && this.SelectionStart != 0)
@@ -94,13 +94,13 @@ namespace CalroVex.Utils
                 text = text.Replace(":", "");
             if (!(text != this.Text))
                 return;
-            int num = this.Text.Length - text.Length;
+            int removedLength = this.Text.Length - text.Length;
             this._changingText = true;
             this.Text = text;
             this._changingText = false;
             // Moves the caret back by the number of removed characters, clamped to the new text;
             // "a,b" with caret 3 becomes "ab" with caret 2.
-            this.Select(Math.Max(0, Math.Min(selectionStart - (flag ? 0 : num), this.Text.Length)), 0);
+            this.Select(Math.Max(0, Math.Min(selectionStart - (keepCaret ? 0 : removedLength), this.Text.Length)), 0);
         }
 
         protected override void OnSelectionChanged(EventArgs e)
@@ -121,10 +121,10 @@ namespace CalroVex.Utils
                     var nextClose = this.Text.IndexOf('>', selectionStart);
                     if (previousOpen != -1 && nextClose != -1)
                     {
-                        var tmpOpen = this.Text.IndexOf('>', previousOpen);
+                        var firstClose = this.Text.IndexOf('>', previousOpen);
                         // Only when the first '>' after that '<' is the one after the caret, so
                         // the caret is not between two placeholders.
-                        if (tmpOpen == nextClose)
+                        if (firstClose == nextClose)
                         {
                             _changingSelection = true;
                             this.Select(previousOpen, nextClose - previousOpen + 1);
