@@ -464,10 +464,10 @@ namespace CalroVex.Utils.PropertyHandling
             {
                 // Both arguments must be TAColorProperty. Localized names are compared
                 // case-sensitively under the invariant culture.
-                TAColorProperty pl = (TAColorProperty)left;
-                TAColorProperty pa = (TAColorProperty)right;
+                TAColorProperty leftProperty = (TAColorProperty)left;
+                TAColorProperty rightProperty = (TAColorProperty)right;
 
-                return string.Compare(GetColorString(pl.Color.Name), GetColorString(pa.Color.Name), false, CultureInfo.InvariantCulture);
+                return string.Compare(GetColorString(leftProperty.Color.Name), GetColorString(rightProperty.Color.Name), false, CultureInfo.InvariantCulture);
             }
         }
     }
