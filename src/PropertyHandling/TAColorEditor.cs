@@ -361,10 +361,9 @@ namespace CalroVex.Utils.PropertyHandling
         {
             protected override bool IsInputKey(Keys keyData)
             {
-                Keys keyCode = keyData;
                 // Treating Return as an input key keeps it from being handled as a dialog key, so
                 // OnListKeyDown receives it.
-                if (keyCode == Keys.Return)
+                if (keyData == Keys.Return)
                 {
                     return true;
                 }
