@@ -273,7 +273,7 @@ namespace CalroVex.Utils
         {
             if (SendRequest)
             {                
-                RequestCenter.IRequest rq = (RequestCenter.IRequest)new RequestCenter.Request();
+                RequestCenter.IRequest rq = new RequestCenter.Request();
                 rq.Facility = "ExternalDisplay";
                 rq.Command = "DisplayMessageBox";
 
