@@ -212,8 +212,8 @@ namespace CalroVex.Utils.PropertyHandling
                         string valueString = Enum.Format(_type, value, "G");
                         for (int i = 0; i < _values.Count; i++)
                         {
-                            object obj = _values[i] ;
-                            string valueIString = obj as string;
+                            object standardValue = _values[i] ;
+                            string valueIString = standardValue as string;
                             if (valueIString != null)
                             {
                                 if (valueString == valueIString)
@@ -223,7 +223,7 @@ namespace CalroVex.Utils.PropertyHandling
                             }
                             else
                             {
-                                string valueIString2 = Enum.Format(_type, obj, "G");
+                                string valueIString2 = Enum.Format(_type, standardValue, "G");
                                 if (valueString == valueIString2)
                                 {
                                     return (_localizedValues[i]);
