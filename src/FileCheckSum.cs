@@ -118,7 +118,7 @@ namespace CalroVex.Utils
                 // Sums 8-byte words. A tail shorter than 8 bytes is covered by rereading the last
                 // 8 bytes, overlapping the previous word: for length 20, words at 0, 8 and 12.
                 // Files under 8 bytes sum to 0. The sum wraps on overflow.
-                while (i < length - 0)
+                while (i < length)
                 {
                     if (i + 8 > length)
                     {
