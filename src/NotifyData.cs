@@ -702,7 +702,7 @@ namespace CalroVex.Utils
             // This runs after every other field is written, because the checksum covers all bytes
             // before the final 4. The checksum is then written into those final 4 bytes; fields
             // that already reach into them fail like a write past the array.
-            this.checksum = ComputeChecksum(data, (ulong)(this.byteCount - 4));
+            this.checksum = ComputeChecksum(data, this.byteCount - 4);
             if (stream.Position > (long)this.byteCount - 4)
                 throw new NotSupportedException();
             stream.Position = (long)this.byteCount - 4;
