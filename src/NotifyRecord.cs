@@ -179,8 +179,7 @@ namespace CalroVex.Utils
         public static String GetDailyFileName(String friendlyName, Int32 portNumber)
         {
             DateTime now = DateTime.Now;
-            String retValue = String.Format(friendlyName, portNumber, now.Month, now.Day, now.Year);
-            return retValue;
+            return String.Format(friendlyName, portNumber, now.Month, now.Day, now.Year);
         }
 
         /// <summary>
