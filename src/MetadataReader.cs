@@ -18,7 +18,7 @@ namespace CalroVex.Utils
         {
             // The empty dictionary is returned when the file does not exist or lacks the expected
             // header. The caller always gets a dictionary, never null.
-            Dictionary<string, string> dt = new Dictionary<string, string>();
+            Dictionary<string, string> metadata = new Dictionary<string, string>();
 
             if (File.Exists(filename))
             {
@@ -55,7 +55,7 @@ namespace CalroVex.Utils
                                     string value = reader.ReadString();
                                     // A repeated identifier makes Add throw. That exception, like
                                     // a truncated file, is caught below.
-                                    dt.Add(identifier, value);
+                                    metadata.Add(identifier, value);
                                 }
                             }
                         }
@@ -68,7 +68,7 @@ namespace CalroVex.Utils
                     return new Dictionary<string, string>();
                 }
             }
-            return dt;
+            return metadata;
         }
 
         /// <summary>
