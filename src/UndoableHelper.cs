@@ -110,7 +110,7 @@ namespace CalroVex.Utils
         {
             foreach (object obj in toRemove)
             {
-                var index = (int)_undoredoStack.IndexOf(obj);
+                var index = _undoredoStack.IndexOf(obj);
                 if (index != -1)
                 {
                     if (index < _indexUndoRedoPoint)
