@@ -154,8 +154,7 @@ namespace CalroVex.Utils {
             string name = (string)key.GetValue("faceName");
             float size = float.Parse((string)key.GetValue("ptSize"));
             FontStyle style = (FontStyle)int.Parse((string)key.GetValue("style"));
-            Font fnt = new Font(name, size, style);
-            return fnt;
+            return new Font(name, size, style);
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace CalroVex.Utils
                 if (installed != null)
                 {
                     // The cast yields null when BuildNumber is absent.
-                    var buildNum = (String)installed.GetValue("BuildNumber");
-                    return buildNum;
+                    return (String)installed.GetValue("BuildNumber");
                 }
             }
 

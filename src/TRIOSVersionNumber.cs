@@ -16,8 +16,7 @@ namespace CalroVex.Utils
             if (versionInfo == null)
                 return "Unknown";
 
-            var versionNum = versionInfo.FileVersion;
-            return versionNum;
+            return versionInfo.FileVersion;
         }
     }
 }
