@@ -82,18 +82,18 @@ namespace CalroVex.Utils
                 aes.IV = IV;
 
                 // Create a decryptor to perform the stream transform.
-                ICryptoTransform encryptor = aes.CreateDecryptor(aes.Key, aes.IV);
+                ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
 
                 // Create the streams used for decryption.
-                using (MemoryStream msEncrypt = new MemoryStream(cipherText))
+                using (MemoryStream msDecrypt = new MemoryStream(cipherText))
                 {
-                    using (CryptoStream csDecrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Read))
+                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                     {
-                        using (StreamReader swDecrypt = new StreamReader(csDecrypt))
+                        using (StreamReader srDecrypt = new StreamReader(csDecrypt))
                         {
                             // Text is decoded as UTF-8, matching the StreamWriter default used in
                             // Encrypt.
-                            plaintext = swDecrypt.ReadToEnd();
+                            plaintext = srDecrypt.ReadToEnd();
                         }
                     }
                 }
