@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 
 using CalroVex.Utils.Properties;
@@ -125,7 +124,7 @@ namespace CalroVex.Utils
 
 			while (true)
 			{
-				if (Enumerable.Count<char>(workingText) <= chars)
+				if (workingText.Length <= chars)
 				{
 					AddTextToList(printHeader, workingText);
 					break;
