@@ -76,8 +76,7 @@ namespace CalroVex.Utils
 			int linesFilled;
 			int fontHeigt = (int)graphics.MeasureString(textToMeasure, font).Height;
 			SizeF size = new SizeF(printAreaWidth, fontHeigt);
-			int textWidth = (int)graphics.MeasureString(textToMeasure, font, size, StringFormat.GenericTypographic, out numberOfCharacters, out linesFilled).Width;
-			return textWidth;
+			return (int)graphics.MeasureString(textToMeasure, font, size, StringFormat.GenericTypographic, out numberOfCharacters, out linesFilled).Width;
 		}
 
 		private SizeF CalculateSizeToPrint(Graphics grfx, Font fnt, string txt, int width)
