@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 
 using CalroVex.Utils.Properties;
@@ -77,8 +76,7 @@ namespace CalroVex.Utils
 			int linesFilled;
 			int fontHeigt = (int)graphics.MeasureString(textToMeasure, font).Height;
 			SizeF size = new SizeF(printAreaWidth, fontHeigt);
-			int textWidth = (int)graphics.MeasureString(textToMeasure, font, size, StringFormat.GenericTypographic, out numberOfCharacters, out linesFilled).Width;
-			return textWidth;
+			return (int)graphics.MeasureString(textToMeasure, font, size, StringFormat.GenericTypographic, out numberOfCharacters, out linesFilled).Width;
 		}
 
 		private SizeF CalculateSizeToPrint(Graphics grfx, Font fnt, string txt, int width)
@@ -125,7 +123,7 @@ namespace CalroVex.Utils
 
 			while (true)
 			{
-				if (Enumerable.Count<char>(workingText) <= chars)
+				if (workingText.Length <= chars)
 				{
 					AddTextToList(printHeader, workingText);
 					break;
