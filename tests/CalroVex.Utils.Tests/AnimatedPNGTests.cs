@@ -51,7 +51,14 @@ namespace CalroVex.Utils.Tests
         [Fact]
         public void BoxShowsTheFirstFrameFirst()
         {
-            Play(File3, Point.Empty, Color.Red, (box, shot) => Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(3, 3).ToArgb()));
+            // The first tick is called here, not left to the timer, so no later tick can pass frame 0 before the shot.
+            using (var box = new AnimatedPNGBox { Image = new APNG(File3) })
+            using (var shot = new Bitmap(box.Width, box.Height))
+            {
+                box.AnimationTimerTick(box, EventArgs.Empty);
+                box.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(3, 3).ToArgb());
+            }
         }
 
         [Fact]
